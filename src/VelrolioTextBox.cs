@@ -186,12 +186,15 @@ namespace TalbeLor
             {
                 _colorScheme = value;
                 SetColorScheme();
-                // This applies the enabled, not-selected pair whatever the current focus or
-                // Enabled state is. The next Enter, Leave or EnabledChanged chooses the pair
-                // again.
-                _textColor = _textColorEnabledNotSelected;
-                _backgroundColor = _backgroundColorEnabledNotSelected;
-                DrawColors();
+                // choose the pair for the current focus and Enabled state
+                if (Enabled && Focused)
+                {
+                    textBox_Enter(null, null);
+                }
+                else
+                {
+                    VelrolioTextBox_EnabledChanged(null, null);
+                }
             }
         }
 
@@ -207,7 +210,7 @@ namespace TalbeLor
                     // color settings for enabled and selected text box
                     _textColorEnabledSelected = Color.White;
                     // color settings for disabled text box
-                    _textColorDisabled = Color.WhiteSmoke;
+                    _textColorDisabled = Color.DimGray;
                     // background-color settings for enabled and selected text box
                     _backgroundColorEnabledSelected = Color.DeepSkyBlue;
                     // background color settings for enabled but not selected text box

@@ -112,7 +112,7 @@ namespace TalbeLor.Tests
         public void EnabledChoosesTheDisabledPair()
         {
             box.Enabled = false;
-            AssertColors(Color.White, Color.WhiteSmoke);
+            AssertColors(Color.White, Color.DimGray);
             box.Enabled = true;
             AssertColors(Color.WhiteSmoke, Color.DimGray);
         }
