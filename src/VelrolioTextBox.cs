@@ -185,7 +185,6 @@ namespace TalbeLor
             set
             {
                 _colorScheme = value;
-                SetColorScheme();
                 // choose the pair for the current focus and Enabled state
                 if (Enabled && Focused)
                 {
