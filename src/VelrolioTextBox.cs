@@ -15,7 +15,7 @@ namespace TalbeLor
         /// Defaults to Yes, the zero value of YesNoAnswer, so UpdateLayout reserves room for the
         /// unit until ShowUnit is set.
         /// </summary>
-        private YesNoAnswer _showLabel;
+        private YesNoAnswer _showUnit;
         private ColorScheme _colorScheme;
         private System.ComponentModel.IContainer components = null;
         private System.Windows.Forms.TextBox textBox;
@@ -132,12 +132,12 @@ namespace TalbeLor
         {
             get
             {
-                return _showLabel;
+                return _showUnit;
             }
             set
             {
-                _showLabel = value;
-                if (_showLabel == YesNoAnswer.No)
+                _showUnit = value;
+                if (_showUnit == YesNoAnswer.No)
                 {
                     unitTextBox.Visible = false;
                     textBox.TextAlign = HorizontalAlignment.Left;
@@ -358,7 +358,7 @@ namespace TalbeLor
         {
             int padding = 8;
             int space = 5;
-            if (_showLabel == YesNoAnswer.No)
+            if (_showUnit == YesNoAnswer.No)
             {
                 textBox.Location = new Point(padding, padding);
                 textBox.Width = Width - 2 * padding;
