@@ -321,9 +321,9 @@ namespace TalbeLor
             {
                 // Both boxes always get the same size and family. UpdateLayout then measures the
                 // unit again and adjusts the height.
-                textBox.Font = new Font("Microsoft Sans Serif", (float)value,
+                textBox.Font = new Font("Microsoft Sans Serif", value,
                     FontStyle.Regular, GraphicsUnit.Point, ((byte)(0)));
-                unitTextBox.Font = new Font("Microsoft Sans Serif", (float)value,
+                unitTextBox.Font = new Font("Microsoft Sans Serif", value,
                                 FontStyle.Regular, GraphicsUnit.Point, ((byte)(0)));
                 UpdateLayout();
             }
